@@ -1,0 +1,25 @@
+using TMPro;
+using UnityEngine;
+
+/// <summary>
+/// Papier d'information sur la plante.
+/// </summary>
+public class PlantInfoPaper : MonoBehaviour
+{
+    [SerializeField]
+    private DictionaryManager m_dictionaryManager;
+
+    private TextMeshPro m_message;
+
+    private void Awake()
+    {
+        m_message = GetComponent<TextMeshPro>();
+    }
+
+    private void Update()
+    {
+        // Reread each frame so that the text follows the current language. The TextMeshPro must be
+        // on this object.
+        m_message.text = m_dictionaryManager.Current.misc.PlantInfoPaperMessage;
+    }
+}
