@@ -66,8 +66,10 @@ public static class Program
         string[] words = p_line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         try
         {
-            switch (words[0])
+            switch (words.FirstOrDefault())
             {
+                case null:
+                    break;
                 case "key":
                     Input.KeysDown.Add(Enum.Parse<KeyCode>(words[1]));
                     Host.RunFrame(c_frame);

@@ -132,7 +132,6 @@ namespace UnityEngine
             z = p_z;
         }
 
-        public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 up => new Vector3(0, 1, 0);
 
@@ -202,7 +201,6 @@ namespace UnityEngine
     {
         None,
         Locked,
-        Confined,
     }
 
     public static class Cursor

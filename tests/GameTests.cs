@@ -33,6 +33,8 @@ public class GameTests
     [Fact]
     public void MenuShowsStartTextsAndStartOpensGame()
     {
+        Cursor.lockState = CursorLockMode.Locked;
+        Program.Start();
         Assert.Equal("Press Start", Text("StartText1"));
         Assert.Equal("Keypad 1: French, keypad 2: English", Text("StartText2"));
         Assert.Equal(CursorLockMode.None, Cursor.lockState);
