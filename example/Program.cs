@@ -251,10 +251,11 @@ public static class Program
         Make("InputDeviceChecker").AddComponent<InputDeviceChecker>();
 
         GameObject chimney = Make("Chimney");
-        ParticleSystem.EmissionModule emission = chimney.AddComponent<ParticleSystem>().emission;
+        ParticleSystem particles = chimney.AddComponent<ParticleSystem>();
+        ParticleSystem.EmissionModule emission = particles.emission;
         emission.enabled = false;
         Chimney chimneyScript = chimney.AddComponent<Chimney>()
-            .Set("m_particleSystem", chimney.GetComponent<ParticleSystem>())
+            .Set("m_particleSystem", particles)
             .Set("m_audioSource", chimney.AddComponent<AudioSource>());
         GameObject thermostat = Make("Thermostat");
         thermostat.AddComponent<Thermostat>().Set("m_chimney", chimneyScript).Set("m_text", thermostat.AddComponent<TextMeshPro>())
