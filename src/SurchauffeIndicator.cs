@@ -31,14 +31,11 @@ public class SurchauffeIndicator : MonoBehaviour
 
     private void Update()
     {
-        float lightOn = 0;
         float lightOff = 0;
 
         foreach (var light in m_lights)
         {
-            if (light.enabled)
-                lightOn++;
-            else
+            if (!light.enabled)
                 lightOff++;
         }
 
