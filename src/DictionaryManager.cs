@@ -64,11 +64,11 @@ public class DictionaryManager : SerializedScriptableObject
     {
         // Reverse lookup by reference. If one asset is mapped to two languages, the first
         // enumerated key wins.
-        foreach (var x in m_languages)
+        foreach (var entry in m_languages)
         {
-            if (x.Value == Current)
+            if (entry.Value == Current)
             {
-                return x.Key;
+                return entry.Key;
             }
         }
 
