@@ -16,7 +16,7 @@ public class InteractionTooltip : MonoBehaviour
     [SerializeField] private Sprite m_useMouseKeyboardButtonSprite = null;
 
     [TabGroup("BUTTONS SPRITES")]
-    [Header("Mouse and Keyboard")]
+    [Header("Gamepad")]
     [SerializeField] private Sprite m_interactGamepadButtonSprite = null;
     [TabGroup("BUTTONS SPRITES")]
     [SerializeField] private Sprite m_useGamepadButtonSprite = null;
