@@ -163,7 +163,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public static float Sin(float p_f) => (float)Math.Sin(p_f);
+        public static float Sin(float p_f) => MathF.Sin(p_f);
         public static float Clamp(float p_value, float p_min, float p_max) => Math.Min(Math.Max(p_value, p_min), p_max);
         public static float Lerp(float p_a, float p_b, float p_t) => p_a + (p_b - p_a) * Clamp(p_t, 0, 1);
     }
